@@ -1,0 +1,27 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts a scene as the example does and delivers the player's clicks.</summary>
+static class Play
+{
+    public static void Start(string scene)
+    {
+        Engine.Reset();
+        Scenes.Register();
+        Engine.LoadScene(scene);
+        Engine.Run(0);
+    }
+
+    public static void Send(string objectName, string method, object arg = null)
+    {
+        GameObject.Find(objectName).SendMessage(method, arg);
+        Engine.EndFrame();
+    }
+
+    public static T Find<T>(string objectName) where T : Component
+    {
+        return GameObject.Find(objectName).GetComponent<T>();
+    }
+}
