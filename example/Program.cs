@@ -30,7 +30,7 @@ while ((line = Console.ReadLine()) != null)
             Engine.Run(0);
             break;
         case "show":
-            foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled)) Console.WriteLine(text.name + ": " + text.text);
+            foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled)) Console.WriteLine((text.transform.parent == null ? "" : text.transform.parent.name + "/") + text.name + ": " + text.text);
             foreach (string label in Engine.Labels) Console.WriteLine("gui: " + label);
             break;
         case "quit":

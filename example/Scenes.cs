@@ -15,11 +15,43 @@ public static class Scenes
         Engine.RegisterScene(Gameplay, BuildGameplay);
     }
 
+    static readonly string[] Guns = { "Rifle M20", "ShotGun", "MP5", "M4", "AK47", "Grenade" };
+
     static void BuildMenu()
     {
+        Add<AdsManager>("AdsManager");
+        Add<GunStoreController>("GunStoreController");
+        Add<GameDataReader>("GameData");
+        GameController canvas = Add<GameController>("GameController");
+        canvas.gameObject.AddComponent<UIEffects>();
+        canvas.popup = Add<PopUp>(Engine.Asset("Popup")).gameObject;
+
+        GameObject play = Add<MenuButtonSwitcher>("PlayButton").gameObject;
+        play.AddComponent<ButtonClickActions>();
+        play.AddComponent<AudioSource>();
+
+        UIManager levels = Add<UIManager>("UIManager");
+        levels.gameObject.AddComponent<AudioSource>();
+        levels.LoadingObj = Engine.Asset("Loading");
+        levels.LoadingObj.AddComponent<Loading>();
+        levels.GunSprites = Array.ConvertAll(Guns, gun => new Sprite { name = gun });
+        levels.DAILY_TIME.transform.SetParent(levels.DailyUIObj.transform);
+        levels.CONTRACTS.transform.SetParent(levels.SupportUIObj.transform);
+
+        GunStoreUICnotroller store = Add<GunStoreUICnotroller>("GunStore", canvas.transform);
+        canvas.menus = new[] { store.gameObject };
+        store.WeaponArray = Array.ConvertAll(Guns, gun => Make(gun, store.transform));
+        Text[] gunNames = { store.ShotGunText, store.MP5Text, store.M4Text, store.AK47Text, store.GrenadeText };
+        for (int i = 0; i < gunNames.Length; i++) gunNames[i].text = Guns[i + 1];
+        foreach (GameObject panel in new[] { store.SkinPanel, store.NotEnoughMoney, store.PurchaseTimeUp, store.EarnedCash, store.VideoNotAvaible })
+            panel.SetActive(false);
+        store.ItemName.transform.SetParent(store.PurchaseTimeUp.transform);
+
+        StoreMangerDirect direct = Add<StoreMangerDirect>("StoreDirect");
+        direct.WeaponArray = Array.ConvertAll(Guns[..5], gun => Make(gun, direct.transform));
+
         Add<testing_gameCnotroller>("TestingController");
         Add<testing2>("Testing");
-        Add<MenuButtonSwitcher>("PlayButton");
     }
 
     static void BuildGameplay()
@@ -57,7 +89,12 @@ public static class Scenes
     /// GameObject fields that is still empty.</summary>
     public static T Add<T>(string name, Transform parent = null) where T : Component, new()
     {
-        T component = Make(name, parent).AddComponent<T>();
+        return Add<T>(Make(name, parent));
+    }
+
+    public static T Add<T>(GameObject go) where T : Component, new()
+    {
+        T component = go.AddComponent<T>();
         foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
             if (field.GetValue(component) != null) continue;

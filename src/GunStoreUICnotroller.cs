@@ -32,6 +32,22 @@ public class GunStoreUICnotroller : MonoBehaviour {
         ref_GameController = FindObjectOfType<GameController>();
         ref_ButtonClickActions = FindObjectOfType<ButtonClickActions>();
     }
+    void OnEnable()
+    {
+        if (AdsManager.Instance)
+        {
+            AdsManager.Instance.OnPurchaseSucceedCallBack += AdsManager_Instance_OnPurchaseSucceedCallBack;
+            AdsManager.Instance.OnRewardedVideoCallBack += AdsManager_Instance_OnRewardedVideoCallBack;
+        }
+    }
+    void OnDisable()
+    {
+        if (AdsManager.Instance)
+        {
+            AdsManager.Instance.OnPurchaseSucceedCallBack -= AdsManager_Instance_OnPurchaseSucceedCallBack;
+            AdsManager.Instance.OnRewardedVideoCallBack -= AdsManager_Instance_OnRewardedVideoCallBack;
+        }
+    }
     void Start()
     {      
         // The shop opens on "Rifle M20"; that name has to match a WeaponArray object name or no
@@ -154,6 +170,17 @@ public class GunStoreUICnotroller : MonoBehaviour {
     }
 
     /// <summary>
+    /// Opens on the named gun with the arrows as walking to it would leave them; gunType is not used.
+    /// </summary>
+    public void getDataForGun(string gunType, string gunName)
+    {
+        weaponArrayIndex = Mathf.Clamp(Array.FindIndex(WeaponArray, w => w.name.Equals(gunName)), 0, WeaponArray.Length - 1);
+        UpdateCurrentGunUI(WeaponArray[weaponArrayIndex].name);
+        leftArrow.SetActive(weaponArrayIndex > 0);
+        rightArrow.SetActive(weaponArrayIndex < WeaponArray.Length - 1);
+    }
+
+    /// <summary>
     /// Steps back one weapon, clamped at 0, and hides the left arrow on reaching the first entry.
     /// </summary>
     public void LeftSelectionPressed()
@@ -210,11 +237,16 @@ public class GunStoreUICnotroller : MonoBehaviour {
         {
             if (GunStoreController.Instance.CashToBuyGrenade <= PlayerPrefs.GetInt("total_cash"))
             {
+                PlayerPrefs.SetInt("total_cash", PlayerPrefs.GetInt("total_cash") - GunStoreController.Instance.CashToBuyGrenade);
                 int ReturnCash = GunStoreController.Instance.GetGrenadeCount();
+                PlayerPrefs.SetInt("GrenadeCount", ReturnCash + GunStoreController.Instance.GrenadeCount);
                 UpdateCashText();
+                UpdateCurrentGunUI(CurrentGunName);
+                GrenadePurchasePopUp();
             }
             else
             {
+                OpenNotEnoughMoney();
             }
         }
         else
@@ -279,6 +311,20 @@ public class GunStoreUICnotroller : MonoBehaviour {
             {
                 if (cell.GunName.Equals(CurrentGunName))
                 {
+                    int price = GunStoreController.Instance.GetTotalCashToBuy(CurrentGunName);
+                    if (price <= PlayerPrefs.GetInt("total_cash"))
+                    {
+                        PlayerPrefs.SetInt("total_cash", PlayerPrefs.GetInt("total_cash") - price);
+                        PlayerPrefs.SetFloat(CurrentGunName + "_Time", GunStoreController.Instance.GetGunTime(CurrentGunName) + GunStoreController.Instance.GetTotalTime(CurrentGunName));
+                        UpdateCashText();
+                        UpdateCurrentGunUI(CurrentGunName);
+                        SelectedItemName = CurrentGunName;
+                        OpenPurchaseTime();
+                    }
+                    else
+                    {
+                        OpenNotEnoughMoney();
+                    }
                 }
             }
         }
@@ -343,6 +389,14 @@ public class GunStoreUICnotroller : MonoBehaviour {
         if (ref_ButtonClickActions != null)
         {
             ref_ButtonClickActions.click();
+        }
+        if (AdsManager.Instance)
+        {
+            AdsManager.Instance.ShowRewardedVideo(500, "Cash_GunStore");
+        }
+        else
+        {
+            OpenVideoNotAvaible();
         }
     }
     /// <summary>

@@ -25,6 +25,20 @@ public class StoreMangerDirect : MonoBehaviour
 
 
 
+	void OnEnable()
+	{
+		if (AdsManager.Instance)
+		{
+			AdsManager.Instance.OnPurchaseSucceedCallBack += AdsManager_Instance_OnPurchaseSucceedCallBack;
+		}
+	}
+	void OnDisable()
+	{
+		if (AdsManager.Instance)
+		{
+			AdsManager.Instance.OnPurchaseSucceedCallBack -= AdsManager_Instance_OnPurchaseSucceedCallBack;
+		}
+	}
 	private void Start()
 	{
 
@@ -122,6 +136,10 @@ public class StoreMangerDirect : MonoBehaviour
     {
 
         print("Item Being Purchase " + "gun_" + weaponArrayIndex);
+        if (AdsManager.Instance)
+        {
+            AdsManager.Instance.PurchaseProduct("gun_" + weaponArrayIndex);
+        }
 
 
     }

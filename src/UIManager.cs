@@ -69,7 +69,7 @@ public class UIManager : MonoBehaviour
 
 	public GameController GC;
 
-	public GunStore GS;
+	public GunStoreUICnotroller GS;
 
 	public GameObject LoadingObj;
 
@@ -111,7 +111,7 @@ public class UIManager : MonoBehaviour
 	private void Start()
 	{
 		GC = UnityEngine.Object.FindObjectOfType<GameController>();
-		GS = UnityEngine.Object.FindObjectOfType<GunStore>();
+		GS = UnityEngine.Object.FindObjectOfType<GunStoreUICnotroller>();
 		Effects = UnityEngine.Object.FindObjectOfType<UIEffects>();
 
 

@@ -6,9 +6,10 @@ using Xunit;
 /// <summary>Starts a scene as the example does and delivers the player's clicks.</summary>
 static class Play
 {
-    public static void Start(string scene)
+    public static void Start(string scene, System.Action before = null)
     {
         Engine.Reset();
+        if (before != null) before();
         Scenes.Register();
         Engine.LoadScene(scene);
         Engine.Run(0);

@@ -68,8 +68,9 @@ public class SceneObjectTests
         Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
         Assert.True(first == testing_gameCnotroller.instance && first);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<testing_gameCnotroller>());
-        Assert.Equal(new[] { "instance", "printThisCall by instance", "printThiscall by new instance",
-            "printThisCall by instance again", "printThiscall by new instance agian", "deleted" },
-            output.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
+        string[] lines = output.ToString().Split(Environment.NewLine);
+        Assert.Equal(new[] { "printThisCall by instance", "printThiscall by new instance", "printThisCall by instance again",
+            "printThiscall by new instance agian" }, lines.Where(l => l.StartsWith("printThis")));
+        Assert.Equal(new[] { "instance", "deleted" }, lines.Where(l => l == "instance" || l == "deleted"));
     }
 }
