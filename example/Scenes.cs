@@ -57,6 +57,12 @@ public static class Scenes
     static void BuildGameplay()
     {
         Add<testing_gameCnotroller>("TestingController");
+        Add<Greyman.OffScreenIndicator>("OffScreenIndicator");
+        SoundsGame sounds = Add<SoundsGame>("__SoundsGame");
+        sounds.oneshotSource = sounds.gameObject.AddComponent<AudioSource>();
+        sounds.objectiveSound = new AudioClip { name = "objective" };
+        sounds.hintSound = new AudioClip { name = "hint" };
+        sounds.buttonClickSound = new AudioClip { name = "click" };
 
         PlayerPositionSwitcher player = Add<PlayerPositionSwitcher>("Player");
         player.tag = "Player";
@@ -64,9 +70,31 @@ public static class Scenes
         for (int i = 0; i < 3; i++)
         {
             player.randomPoints[i] = Make("SpawnPoint" + (i + 1)).transform;
-            player.randomPoints[i].position = new Vector3(i * 50, 10, 100);
-            player.randomPoints[i].localEulerAngles = new Vector3(0, i * 90, 0);
+            player.randomPoints[i].position = new Vector3(i * 10 - 10, 10, 0);
+            player.randomPoints[i].localEulerAngles = new Vector3(0, i * 5 - 5, 0);
         }
+        ApplySkinHandler gun = Add<ApplySkinHandler>("Gun", player.transform);
+        gun.meshes = new[] { gun.gameObject.AddComponent<MeshRenderer>() };
+        gun.originalSkin = new Texture { name = "OriginalSkin" };
+        gun.newSkin = new Texture { name = "NewSkin" };
+
+        GameMaster master = Add<GameMaster>("GameMaster");
+        master.playerObj = player.gameObject;
+        master.gameplaySounds = sounds;
+        master.objectiveManager = Resources.Load<ObjectiveManager>("GameObjectives");
+        master.gameOverText.transform.SetParent(master.gameOverPanel.transform);
+        master.gameOverPanel.SetActive(false);
+        Add<Text>("LevelCompleteText", master.levelCompletePanel.transform).text = "Mission complete";
+        master.levelCompletePanel.SetActive(false);
+        GameObject ragdoll = Engine.Asset("Ragdoll");
+        master.levels = new GameObject[master.objectiveManager.objectives.Count];
+        for (int i = 0; i < master.levels.Length; i++) master.levels[i] = BuildLevel(i, ragdoll);
+
+        Objectives objectives = Add<Objectives>("ObjectivesPanel");
+        master.objectives = objectives;
+        objectives.itemPrefab = Add<ObjectiveItem>(Engine.Asset("ObjectiveItem"));
+        objectives.uiGroup = Make("Hints", objectives.transform).transform;
+        objectives.waitBeforeNextHint = 3;
 
         TowerBlast blast = Add<TowerBlast>("TowerBlast");
         blast.Towers = Make("Towers");
@@ -76,6 +104,48 @@ public static class Scenes
         Text start = Add<Text>("MissionStartText");
         start.text = "Mission started";
         start.gameObject.AddComponent<DeactivateObject>();
+        Add<TimerManager>("TimerManager");
+    }
+
+    /// <summary>Levels take turns: a target among people, a target mission of armed enemies, a sniper.</summary>
+    static GameObject BuildLevel(int index, GameObject ragdoll)
+    {
+        GameObject level = Make("Level" + (index + 1));
+        level.SetActive(false);
+        Level info = level.AddComponent<Level>();
+        info.isTargetMission = index % 3 == 1;
+        if (index % 3 == 0)
+        {
+            EnemyHandler target = Enemy("Target", level, EnemyHandler.EnemyType.Target, ragdoll);
+            target.alertOthers = target.indicate = true;
+            target.gameObject.AddComponent<SWS.splineMove>();
+            Enemy("Civilian", level, EnemyHandler.EnemyType.NPC, ragdoll).isGameOverOnKill = true;
+            Enemy("Guard", level, EnemyHandler.EnemyType.Guard, ragdoll).gameObject.AddComponent<SWS.splineMove>();
+            Enemy("Underling", level, EnemyHandler.EnemyType.UnderlingIdle, ragdoll);
+        }
+        else if (info.isTargetMission)
+        {
+            Enemy("Enemy1", level, EnemyHandler.EnemyType.EnemyActive, ragdoll).shoot = true;
+            Enemy("Enemy2", level, EnemyHandler.EnemyType.EnemyActive, ragdoll).alertOthers = true;
+            Enemy("Civilian", level, EnemyHandler.EnemyType.NPC, ragdoll).isGameOverOnKill = true;
+        }
+        else
+        {
+            Enemy("Sniper", level, EnemyHandler.EnemyType.TargetSniper, ragdoll).indicate = true;
+            Enemy("Thug", level, EnemyHandler.EnemyType.NonTargetEnemy, ragdoll);
+        }
+        return level;
+    }
+
+    static EnemyHandler Enemy(string name, GameObject level, EnemyHandler.EnemyType type, GameObject ragdoll)
+    {
+        EnemyHandler enemy = Make(name, level.transform).AddComponent<EnemyHandler>();
+        enemy.transform.position = new Vector3(level.transform.childCount * 8 - 16, 0, 100);
+        enemy.enemyType = type;
+        enemy.anim = enemy.gameObject.AddComponent<Animator>();
+        enemy.ragdoll = ragdoll;
+        enemy.sniperShot = new AudioClip { name = "sniperShot" };
+        return enemy;
     }
 
     public static GameObject Make(string name, Transform parent = null)

@@ -11,5 +11,9 @@ public class ApplySkinHandler : MonoBehaviour
 
     void Awake()
     {
+        foreach (MeshRenderer mesh in meshes)
+        {
+            mesh.material.mainTexture = Constants.applySkin[Constants.gunIndex] ? newSkin : originalSkin;
+        }
     }
 }

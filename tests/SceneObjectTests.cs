@@ -10,7 +10,7 @@ public class SceneObjectTests
     [Fact]
     public void DeactivateObjectTurnsItselfOffAfterItsTimeEachTimeItIsEnabled()
     {
-        Play.Start(Scenes.Gameplay);
+        Play.Mission();
         GameObject text = GameObject.Find("MissionStartText");
         Engine.Run(2.9f);
         Assert.True(text.activeSelf);
@@ -24,7 +24,7 @@ public class SceneObjectTests
     [Fact]
     public void TowerBlastHidesTheTowersAndKeepsTheFireFiveSecondsAfterTheLastCall()
     {
-        Play.Start(Scenes.Gameplay);
+        Play.Mission();
         TowerBlast blast = Play.Find<TowerBlast>("TowerBlast");
         Play.Send("TowerBlast", "SetInitialReferences");
         Assert.False(blast.Towers.activeSelf);
@@ -40,7 +40,7 @@ public class SceneObjectTests
     [Fact]
     public void PlayerTakesThePlaceAndAnglesOfASpawnPoint()
     {
-        Play.Start(Scenes.Gameplay);
+        Play.Mission();
         PlayerPositionSwitcher player = Play.Find<PlayerPositionSwitcher>("Player");
         Assert.Contains(player.randomPoints, p => p.position.Equals(player.transform.position)
             && p.localEulerAngles.Equals(player.transform.localEulerAngles));

@@ -201,6 +201,7 @@ namespace UnityEngine
 
         public void LookAt(Transform target)
         {
+            if (target == null) return;
             Vector3 d = target.position - position;
             if (d.magnitude == 0) return;
             float yaw = (float)(Math.Atan2(d.x, d.z) * 180 / Math.PI);
