@@ -29,7 +29,7 @@ while ((line = Console.ReadLine()) != null)
                 break;
             case "gui" when word.Length == 3:
                 Engine.Click(float.Parse(word[1]), float.Parse(word[2]));
-                Engine.Run(0);
+                Engine.Run(2 * Engine.FrameSeconds);
                 break;
             case "show":
                 foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled))

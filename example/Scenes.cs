@@ -20,6 +20,7 @@ public static class Scenes
     static void BuildMenu()
     {
         Add<AdsManager>("AdsManager");
+        Sounds();
         Add<GunStoreController>("GunStoreController");
         Add<GameDataReader>("GameData");
         GameController canvas = Add<GameController>("GameController");
@@ -52,17 +53,38 @@ public static class Scenes
 
         Add<testing_gameCnotroller>("TestingController");
         Add<testing2>("Testing");
+        MainMenu menu = Add<MainMenu>("MainMenu");
+        menu.isStoreActive = true;
+        AirStrikeStore(menu, null);
     }
 
-    static void BuildGameplay()
+    static SoundsGame Sounds()
     {
-        Add<testing_gameCnotroller>("TestingController");
-        Add<Greyman.OffScreenIndicator>("OffScreenIndicator");
         SoundsGame sounds = Add<SoundsGame>("__SoundsGame");
         sounds.oneshotSource = sounds.gameObject.AddComponent<AudioSource>();
         sounds.objectiveSound = new AudioClip { name = "objective" };
         sounds.hintSound = new AudioClip { name = "hint" };
         sounds.buttonClickSound = new AudioClip { name = "click" };
+        return sounds;
+    }
+
+    static void AirStrikeStore(MainMenu menu, ActivityPlayer activity)
+    {
+        Store_AirStrike store = Add<Store_AirStrike>("Store_AirStrike");
+        store.mainmenu = menu;
+        store.activityPlayer = activity;
+        store.wMenu = new GUIStyle();
+        store.bgPause = new Texture { name = "bgPause" };
+        store.openIabTest = store.gameObject.AddComponent<OpenIABTest>();
+    }
+
+    static void BuildGameplay()
+    {
+        Add<testing_gameCnotroller>("TestingController");
+        Add<AdsManager>("AdsManager");
+        Add<Greyman.OffScreenIndicator>("OffScreenIndicator");
+        SoundsGame sounds = Sounds();
+        Add<GunSelectionScript>("GunSelection").guns = new[] { "Rifle M20", "M4", "AK47", "MP5" };
 
         PlayerPositionSwitcher player = Add<PlayerPositionSwitcher>("Player");
         player.tag = "Player";
@@ -77,6 +99,10 @@ public static class Scenes
         gun.meshes = new[] { gun.gameObject.AddComponent<MeshRenderer>() };
         gun.originalSkin = new Texture { name = "OriginalSkin" };
         gun.newSkin = new Texture { name = "NewSkin" };
+        PlayerWeapons weapons = player.gameObject.AddComponent<PlayerWeapons>();
+        GameObject weaponSet = Make("Weapons", player.transform);
+        weapons.weaponOrder = Array.ConvertAll(Guns[..5], name => Make(name, weaponSet.transform));
+        for (int i = 1; i < weapons.weaponOrder.Length; i++) weapons.weaponOrder[i].SetActive(false);
 
         GameMaster master = Add<GameMaster>("GameMaster");
         master.playerObj = player.gameObject;
@@ -105,6 +131,18 @@ public static class Scenes
         start.text = "Mission started";
         start.gameObject.AddComponent<DeactivateObject>();
         Add<TimerManager>("TimerManager");
+
+        MainMenu menu = Add<MainMenu>("MainMenu");
+        GameObject strike = Engine.Asset("AirStrike");
+        strike.AddComponent<air_strike_movement>();
+        InGameController game = Add<InGameController>("InGameController", null, c => c.AirStrikePrefab = strike);
+        game.inputcontroller = player.gameObject.AddComponent<InputControl>();
+        game.menucontroller = menu;
+        game.playerweapons = weapons;
+        game.AirStrikeText.transform.SetParent(game.AirStrikePopUp.transform);
+        game.AirStrikeText.text = "No air strikes left";
+        game.AirStrikePopUp.SetActive(false);
+        AirStrikeStore(menu, Add<ActivityPlayer>("ActivityPlayer"));
     }
 
     /// <summary>Levels take turns: a target among people, a target mission of armed enemies, a sniper.</summary>
@@ -157,14 +195,15 @@ public static class Scenes
 
     /// <summary>A new object holding T, with a child named after each of T's public Text, Image, Button and
     /// GameObject fields that is still empty.</summary>
-    public static T Add<T>(string name, Transform parent = null) where T : Component, new()
+    public static T Add<T>(string name, Transform parent = null, Action<T> set = null) where T : Component, new()
     {
-        return Add<T>(Make(name, parent));
+        return Add<T>(Make(name, parent), set);
     }
 
-    public static T Add<T>(GameObject go) where T : Component, new()
+    public static T Add<T>(GameObject go, Action<T> set = null) where T : Component, new()
     {
         T component = go.AddComponent<T>();
+        if (set != null) set(component);
         foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
             if (field.GetValue(component) != null) continue;

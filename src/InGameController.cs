@@ -65,7 +65,10 @@ public class InGameController : MonoBehaviour {
     }
     public void WatchVideo()
     {
-       
+        if (AdsManager.Instance)
+        {
+            AdsManager.Instance.ShowRewardedVideo(2, "air_strike");
+        }
     }
     private void AdsManager_Instance_OnRewardedVideoCallBack(int _value,string air_strike)
     {
@@ -106,10 +109,18 @@ public class InGameController : MonoBehaviour {
         // This subscribes to the gun selection event, so ref_GunSelectionScript has to be found in
         // Awake before OnEnable runs.
         ref_GunSelectionScript.GunSelectionClicked += LoadAll;
+        if (AdsManager.Instance)
+        {
+            AdsManager.Instance.OnRewardedVideoCallBack += AdsManager_Instance_OnRewardedVideoCallBack;
+        }
     }
     private void OnDisable()
     {
         ref_GunSelectionScript.GunSelectionClicked -= LoadAll;
+        if (AdsManager.Instance)
+        {
+            AdsManager.Instance.OnRewardedVideoCallBack -= AdsManager_Instance_OnRewardedVideoCallBack;
+        }
     }
     private int WeaponIndex = 1;
     private void UpdateWeaponIndex()

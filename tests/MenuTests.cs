@@ -66,11 +66,12 @@ public class MenuTests
         Assert.Equal("Locked", GameObject.Find("title").GetComponent<Text>().text);
         Assert.Equal(Scenes.Menu, Engine.ActiveScene);
         Play.Send("UIManager", "prevLevel");
+        AdsManager ads = AdsManager.Instance;
         Play.Send("GunStore", "PlayButtonPressed");
         Assert.Equal(125, PlayerPrefs.GetInt("CashReward"));
         Assert.Equal(12, PlayerPrefs.GetInt("GoldReward"));
         Assert.Equal(150f, PlayerPrefs.GetFloat("GPTime"));
-        Assert.False(AdsManager.Instance.bannerShown);
+        Assert.False(ads.bannerShown);
         Assert.Equal(Scenes.Gameplay, Engine.ActiveScene);
     }
 
