@@ -137,7 +137,7 @@ namespace UnityEngine
 
         static GameObject Clone(GameObject source, Dictionary<Object, Object> map)
         {
-            GameObject go = new GameObject(source.name) { tag = source.tag, layer = source.layer, activeSelfValue = source.activeSelfValue };
+            GameObject go = new GameObject(source.name) { tag = source.tag, activeSelfValue = source.activeSelfValue };
             map[source] = go;
             map[source.transform] = go.transform;
             go.transform.position = source.transform.position;
@@ -243,7 +243,6 @@ namespace UnityEngine
         {
             frameCount++;
             Time.unscaledDeltaTime = seconds;
-            Time.realtimeSinceStartup += seconds;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.timeSinceLevelLoad += Time.deltaTime;
@@ -290,7 +289,7 @@ namespace UnityEngine
             invokes.Clear();
             routines.Clear();
             pendingScene = null;
-            PlayerPrefs.DeleteAll();
+            PlayerPrefs.values.Clear();
             Time.timeScale = 1;
             Time.time = Time.timeSinceLevelLoad = 0;
         }

@@ -19,21 +19,18 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
     }
 
     /// <summary>Kept as its Euler angles: a plain stand-in, enough to set, copy and read rotations.</summary>
     public struct Quaternion
     {
         public Vector3 eulerAngles;
-        public static Quaternion identity { get { return new Quaternion(); } }
         public static Quaternion Euler(float x, float y, float z) { return new Quaternion { eulerAngles = new Vector3(x, y, z) }; }
     }
 
@@ -44,10 +41,6 @@ namespace UnityEngine
         public static Color black { get { return new Color(0, 0, 0); } }
         public static Color white { get { return new Color(1, 1, 1); } }
         public static Color red { get { return new Color(1, 0, 0); } }
-        public static bool operator ==(Color a, Color b) { return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a; }
-        public static bool operator !=(Color a, Color b) { return !(a == b); }
-        public override bool Equals(object o) { return o is Color c && this == c; }
-        public override int GetHashCode() { return (r, g, b, a).GetHashCode(); }
     }
 
     public struct Rect
@@ -70,7 +63,6 @@ namespace UnityEngine
     {
         static readonly System.Random random = new System.Random();
         public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
     }
 
     public static class Time
@@ -80,7 +72,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float timeSinceLevelLoad { get; internal set; }
-        public static float realtimeSinceStartup { get; internal set; }
     }
 
     public static class Debug
@@ -109,8 +100,6 @@ namespace UnityEngine
 
         static string Get(string key, char type) { return values.TryGetValue(key, out string v) && v[0] == type ? v.Substring(2) : null; }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
         public static void SetInt(string key, int value) { values[key] = "i:" + value; }
         public static void SetFloat(string key, float value) { values[key] = "f:" + value.ToString("R", System.Globalization.CultureInfo.InvariantCulture); }
         public static void SetString(string key, string value) { values[key] = "s:" + value; }
@@ -165,10 +154,8 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public readonly List<AudioClip> played = new List<AudioClip>();
         public void PlayOneShot(AudioClip clip) { played.Add(clip); }
-        public void Play() { played.Add(clip); }
     }
 
     /// <summary>Keeps the parameters and triggers the scripts set.</summary>
@@ -190,12 +177,10 @@ namespace UnityEngine
         public Texture mainTexture;
     }
 
-    public class Renderer : Component
+    public class MeshRenderer : Component
     {
         public Material material = new Material();
     }
-
-    public class MeshRenderer : Renderer { }
 
     public class Camera : Behaviour
     {

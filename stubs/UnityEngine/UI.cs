@@ -22,14 +22,8 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) { Engine.pendingScene = sceneName; }
-        public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
     }
 }
