@@ -125,18 +125,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool enabledValue = true;
-
-        public bool enabled
-        {
-            get { return enabledValue; }
-            set
-            {
-                if (enabledValue == value) return;
-                enabledValue = value;
-                if (awoken && gameObject.activeInHierarchy) Engine.Call(this, value ? "OnEnable" : "OnDisable");
-            }
-        }
+        public bool enabled = true;
     }
 
     public class MonoBehaviour : Behaviour
