@@ -78,10 +78,15 @@ namespace UnityEngine
                 foreach (GameObject g in Tree(child.gameObject)) yield return g;
         }
 
+        /// <summary>A script that gets messages now: awake, enabled, on an active object, not destroyed.</summary>
+        static bool Live(Component c)
+        {
+            return c is MonoBehaviour && !c.destroyed && c.awoken && ((Behaviour)c).enabled && c.gameObject.activeInHierarchy;
+        }
+
         internal static List<Component> LiveComponents(GameObject go)
         {
-            return Tree(go).Where(g => g.activeInHierarchy).SelectMany(g => g.components)
-                .Where(c => c is MonoBehaviour && c.awoken && ((Behaviour)c).enabled).ToList();
+            return Tree(go).SelectMany(g => g.components).Where(Live).ToList();
         }
 
         internal static void Wake(GameObject go)
@@ -162,15 +167,20 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     object value = f.GetValue(c);
-                    if (value is Object o && !ReferenceEquals(o, null) && map.ContainsKey(o)) f.SetValue(c, map[o]);
+                    if (value is Object) f.SetValue(c, Mapped(value, map));
                     else if (value is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
                     {
                         Array copy = (Array)a.Clone();
-                        for (int i = 0; i < copy.Length; i++)
-                            if (copy.GetValue(i) is Object e && !ReferenceEquals(e, null) && map.ContainsKey(e)) copy.SetValue(map[e], i);
+                        for (int i = 0; i < copy.Length; i++) copy.SetValue(Mapped(copy.GetValue(i), map), i);
                         f.SetValue(c, copy);
                     }
                 }
+        }
+
+        /// <summary>The copy of an object inside the copied tree, or the object itself.</summary>
+        static object Mapped(object value, Dictionary<Object, Object> map)
+        {
+            return value is Object o && map.TryGetValue(o, out Object copy) ? copy : value;
         }
 
         static void DestroyNow(Object o)
@@ -178,7 +188,7 @@ namespace UnityEngine
             if (o.destroyed) return;
             GameObject go = o as GameObject;
             List<Component> gone = go != null ? Tree(go).SelectMany(g => g.components).ToList() : new List<Component> { (Component)o };
-            Disable(gone.Where(c => c is MonoBehaviour && c.awoken && ((Behaviour)c).enabled && c.gameObject.activeInHierarchy).ToList());
+            Disable(gone.Where(Live).ToList());
             foreach (Component c in gone.Where(c => c.awoken)) Call(c, "OnDestroy");
             foreach (Component c in gone)
             {
@@ -236,7 +246,7 @@ namespace UnityEngine
 
         static IEnumerable<Component> Running()
         {
-            return components.ToList().Where(c => c is MonoBehaviour && !c.destroyed && c.awoken && c.gameObject.activeInHierarchy && ((Behaviour)c).enabled);
+            return components.ToList().Where(Live);
         }
 
         static void Frame(float seconds)
@@ -271,14 +281,13 @@ namespace UnityEngine
         /// <summary>What GUI.Label and GUI.DrawTexture drew in the last frame.</summary>
         public static IReadOnlyList<string> Labels { get { return GUI.drawn; } }
 
-        public static void Quit()
-        {
-            foreach (Component c in components.ToList()) if (c is MonoBehaviour) Call(c, "OnApplicationQuit");
-        }
+        public static void Quit() { Broadcast("OnApplicationQuit"); }
 
-        public static void Pause(bool pause)
+        public static void Pause(bool pause) { Broadcast("OnApplicationPause", pause); }
+
+        static void Broadcast(string method, params object[] args)
         {
-            foreach (Component c in components.ToList()) if (c is MonoBehaviour) Call(c, "OnApplicationPause", pause);
+            foreach (Component c in components.ToList()) if (c is MonoBehaviour) Call(c, method, args);
         }
 
         /// <summary>Ends every object and empties the prefs and the clock: a fresh start, as a test needs.</summary>

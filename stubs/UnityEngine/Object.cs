@@ -49,7 +49,7 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return Engine.components.Where(c => c.gameObject.activeInHierarchy && !c.gameObject.asset).OfType<T>().ToArray();
+            return Engine.components.Where(c => c.gameObject.activeInHierarchy).OfType<T>().ToArray();
         }
     }
 
@@ -103,12 +103,12 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy && !g.asset);
+            return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
 
         public static GameObject FindGameObjectWithTag(string tag)
         {
-            return Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy && !g.asset);
+            return Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
         }
     }
 
