@@ -132,10 +132,15 @@ public class EnemyHandler : MonoBehaviour
         anim.SetBool("Fire", true);
     }
 	/// <summary>
-	/// Damage at or past zero health kills the enemy; health is not clamped.
+	/// Damage at or past zero health kills the enemy; health is not clamped. Hits on an enemy already
+	/// dead, before its Destroy takes effect, are ignored.
 	/// </summary>
 	public void TakeDamage(int val)
 	{
+		if (health <= 0)
+		{
+			return;
+		}
 		health -= val;
 		if (health <= 0)
 		{

@@ -144,12 +144,11 @@ public class GunStoreUICnotroller : MonoBehaviour {
     /// </summary>
     private string GetTotalRemainingTime(string GunName)
     {
-        float _totalTime = GunStoreController.Instance.GetGunTime(GunName);
+        float _totalTime = Mathf.Round(GunStoreController.Instance.GetGunTime(GunName));
         float _minutes = Mathf.Floor(_totalTime / 60);
         float _seconds = _totalTime % 60;
         string _timeString = string.Empty;
-        // Minutes are already floored; seconds are rounded, so 59.6 seconds rounds to 60 and shows
-        // ":60" rather than carrying into the minutes.
+        // The total is rounded to whole seconds first, so 119.6 shows "02:00" rather than "01:60".
         if (Mathf.Round(_minutes) >= 0 && Mathf.Round(_minutes) < 10)
         {
             _timeString = "0" + Mathf.Round(_minutes);

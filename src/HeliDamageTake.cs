@@ -116,6 +116,7 @@ public class HeliDamageTake : MonoBehaviour {
         aSource.pitch = Random.Range(0.75f * Time.timeScale, 1 * Time.timeScale);
         aSource.Play();
         audioPlayed = true;
+        StartCoroutine(DetectDestroyed());
         // Detect blast effect areas.
         Collider[] hitColliders = Physics.OverlapSphere(myTransform.position, radius, blastMask);
         for (int i = 0; i < hitColliders.Length; ++i) {

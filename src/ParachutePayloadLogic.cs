@@ -17,8 +17,8 @@ public class ParachutePayloadLogic : MonoBehaviour {
 		if (collision.gameObject.tag == "terrain" ) {
 			refScript.ParachuteEnemyStart();
 			parachuteGO.gameObject.SetActive(false);
-			rigidbody.isKinematic = true;
-			rigidbody.detectCollisions = false;
+			GetComponent<Rigidbody>().isKinematic = true;
+			GetComponent<Rigidbody>().detectCollisions = false;
 		}
 	}
 }

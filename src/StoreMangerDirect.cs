@@ -175,6 +175,8 @@ public class StoreMangerDirect : MonoBehaviour
 
     public void CurrentGunStatus(int index)
     {
+        // Shown for every gun, then hidden again below for one not bought.
+        SelectButton.SetActive(true);
 
         switch (index)
         {

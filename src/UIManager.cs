@@ -445,12 +445,12 @@ public class UIManager : MonoBehaviour
 									SupportUIObj.SetActive(true);
 									CONTRACTS.text = GameConstants.getGameContracts().ToString();
 								}
-								// num is whole minutes and num3 the leftover seconds; e.g. 150 s
-								// shows 00:02:30.
+								// num is whole minutes, shown within the hour, and num3 the leftover
+								// seconds; e.g. 150 s shows 00:02:30 and 3750 s 01:02:30.
 								int num = Mathf.FloorToInt(GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].LevelTime / 60f);
 								int num2 = Mathf.FloorToInt(num / 60f);
 								int num3 = Mathf.FloorToInt(GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].LevelTime - (float)(num * 60));
-								LEVEL_TIME.text = string.Format("{00:00}:{01:00}:{02:00}", num2, num, num3);
+								LEVEL_TIME.text = string.Format("{00:00}:{01:00}:{02:00}", num2, num % 60, num3);
 								GameTime = GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].LevelTime;
 								 cash = GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].CashReward;
 								 gold = GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].GoldReward;

@@ -242,9 +242,11 @@ public class MenuTests
         Assert.False(direct.SelectButton.activeSelf);
         Play.Send("StoreDirect", "RightSelectionPressed");
         Assert.Equal("equipped", direct.priceText.text);
+        Assert.True(direct.SelectButton.activeSelf);
         Play.Send("StoreDirect", "LeftSelectionPressed");
         Play.Send("StoreDirect", "LeftSelectionPressed");
         Assert.Equal("equipped", direct.priceText.text);
         Assert.False(direct.leftArrow.activeSelf);
+        Assert.True(direct.SelectButton.activeSelf);
     }
 }
