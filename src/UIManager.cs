@@ -110,9 +110,9 @@ public class UIManager : MonoBehaviour
 
 	private void Start()
 	{
-		GC = UnityEngine.Object.FindObjectOfType<GameController>();
-		GS = UnityEngine.Object.FindObjectOfType<GunStoreUICnotroller>();
-		Effects = UnityEngine.Object.FindObjectOfType<UIEffects>();
+		GC = FindObjectOfType<GameController>();
+		GS = FindObjectOfType<GunStoreUICnotroller>();
+		Effects = FindObjectOfType<UIEffects>();
 
 
 		// The stored "_LevelComp" value is one past the highest unlocked level, so a new save
@@ -158,7 +158,7 @@ public class UIManager : MonoBehaviour
 		// shows level 4.
 		level = PlayerPrefs.GetInt(PlayerPrefs.GetString("GPSeason") + PlayerPrefs.GetString("GPSeries") + "_LevelComp") - 1;
 		PlayerPrefs.SetInt(PlayerPrefs.GetString("GPSeason") + PlayerPrefs.GetString("GPSeries") + "_Level", level);
-		GameData = UnityEngine.Object.FindObjectOfType<GameDataReader>();
+		GameData = FindObjectOfType<GameDataReader>();
 		DrawUI(PlayerPrefs.GetString("GPSeason"), PlayerPrefs.GetString("GPSeries"), level);
 	}
 
@@ -185,7 +185,7 @@ public class UIManager : MonoBehaviour
 	/// </summary>
 	public void RemeveAds()
 	{
-		if ((bool)AdsManager.Instance)
+		if (AdsManager.Instance)
 		{
 			AdsManager.Instance.OnItemPurchased += Instance_OnItemPurchased;
 			AdsManager.Instance.PurchaseProduct("remove_ads");
@@ -217,7 +217,7 @@ public class UIManager : MonoBehaviour
 
 	public void UnlockAll()
 	{
-		if ((bool)AdsManager.Instance)
+		if (AdsManager.Instance)
 		{
 			AdsManager.Instance.OnItemPurchased += Instance_OnItemPurchased;
 			AdsManager.Instance.PurchaseProduct("unlock_all");
@@ -263,10 +263,10 @@ public class UIManager : MonoBehaviour
 		// for play.
 		if (LEVEL_STATUS.text.Equals("Locked"))
 		{
-			GC = UnityEngine.Object.FindObjectOfType<GameController>();
-			GameObject gameObject = UnityEngine.Object.Instantiate(GC.popup);
-			gameObject.GetComponent<PopUp>().setPopUp("Locked", "Can't go way!", "OK", "ok");
-			gameObject.gameObject.transform.SetParent(GC.gameObject.transform, false);
+			GC = FindObjectOfType<GameController>();
+			GameObject popup = Instantiate(GC.popup);
+			popup.GetComponent<PopUp>().setPopUp("Locked", "Can't go way!", "OK", "ok");
+			popup.transform.SetParent(GC.transform, false);
 			return;
 		}
 		// Mission parameters and rewards go through PlayerPrefs because the gameplay scene is
@@ -282,13 +282,13 @@ public class UIManager : MonoBehaviour
 		PlayerPrefs.SetInt("GoldReward", gold);
 		PlayerPrefs.SetInt("XpReward", xp);
 
-		if ((bool)AdsManager.Instance)
+		if (AdsManager.Instance)
 		{
 			AdsManager.Instance.HideBanner();
 		}
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(LoadingObj);
-		gameObject2.GetComponent<Loading>().levelName("ModernArmySniper");
-		gameObject2.gameObject.transform.SetParent(GC.gameObject.transform, false);
+		GameObject loading = Instantiate(LoadingObj);
+		loading.GetComponent<Loading>().levelName("ModernArmySniper");
+		loading.transform.SetParent(GC.transform, false);
 		// Play time is accumulated in "Timer" by adding this scene's elapsed seconds before it
 		// unloads.
 		PlayerPrefs.SetFloat("Timer", PlayerPrefs.GetFloat("Timer") + Time.timeSinceLevelLoad);
@@ -310,8 +310,7 @@ public class UIManager : MonoBehaviour
 		if(GameConstants.getDailyMission() == "Done")
 		{
 			currentDate = System.DateTime.Now;
-			long temp = Convert.ToInt64(PlayerPrefs.GetString("DailyMissionTime"));
-			DateTime oldDate = DateTime.FromBinary(temp);
+			DateTime oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("DailyMissionTime")));
 			Difference = currentDate.Subtract(oldDate);
 			dailyMissionRemainingTime = PlayerPrefs.GetFloat("DailyMissionRemainingTime") - Convert.ToSingle(Difference.TotalSeconds);
 			canPlayDailyMission = true;
@@ -391,11 +390,9 @@ public class UIManager : MonoBehaviour
 
 		OBJECTIVE.text = string.Empty;
 
-		char[] array = msg.ToCharArray();
-
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < msg.Length; i++)
 		{
-			message += array[i];
+			message += msg[i];
 
 			OBJECTIVE.text = message;
 
@@ -445,12 +442,12 @@ public class UIManager : MonoBehaviour
 									SupportUIObj.SetActive(true);
 									CONTRACTS.text = GameConstants.getGameContracts().ToString();
 								}
-								// num is whole minutes, shown within the hour, and num3 the leftover
-								// seconds; e.g. 150 s shows 00:02:30 and 3750 s 01:02:30.
-								int num = Mathf.FloorToInt(GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].LevelTime / 60f);
-								int num2 = Mathf.FloorToInt(num / 60f);
-								int num3 = Mathf.FloorToInt(GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].LevelTime - (float)(num * 60));
-								LEVEL_TIME.text = string.Format("{00:00}:{01:00}:{02:00}", num2, num % 60, num3);
+								// minutes is whole minutes, shown within the hour, and seconds the
+								// leftover; e.g. 150 s shows 00:02:30 and 3750 s 01:02:30.
+								int minutes = Mathf.FloorToInt(GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].LevelTime / 60f);
+								int hours = Mathf.FloorToInt(minutes / 60f);
+								int seconds = Mathf.FloorToInt(GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].LevelTime - minutes * 60);
+								LEVEL_TIME.text = string.Format("{00:00}:{01:00}:{02:00}", hours, minutes % 60, seconds);
 								GameTime = GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].LevelTime;
 								 cash = GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].CashReward;
 								 gold = GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].GoldReward;
@@ -466,15 +463,14 @@ public class UIManager : MonoBehaviour
 								xp = GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].Xp;
 								GUN.text = GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].Gun;
 								recommendedGun = GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].Gun;
-								Sprite[] gunSprites = GunSprites;
 								// If no sprite name matches the gun, the image keeps the previous
 								// level's sprite.
-								foreach (Sprite val in gunSprites)
+								foreach (Sprite sprite in GunSprites)
 								{
-									if (val.name == GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].Gun)
+									if (sprite.name == GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].Gun)
 									{
-										GUN_IMG.sprite = val;
-										recommendedGun = val.name;
+										GUN_IMG.sprite = sprite;
+										recommendedGun = sprite.name;
 									}
 								}
 								Commandors = GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].Commandors;
@@ -492,7 +488,7 @@ public class UIManager : MonoBehaviour
 								if (levelNumber < PlayerPrefs.GetInt(seasonName + seriesName + "_LevelComp"))
 								{
 									LEVEL_STATUS.text = " ";
-									STATUS_BAR.fillAmount = (float)GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].levelNo * 1f / (float)GameData.AllSeason[i].listOfSeries[j].listOfLevels.Count;
+									STATUS_BAR.fillAmount = (float)GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].levelNo / GameData.AllSeason[i].listOfSeries[j].listOfLevels.Count;
 								}
 								else
 								{
