@@ -135,13 +135,13 @@ public class EnemyHandler : MonoBehaviour
 	/// Damage at or past zero health kills the enemy; health is not clamped. Hits on an enemy already
 	/// dead, before its Destroy takes effect, are ignored.
 	/// </summary>
-	public void TakeDamage(int val)
+	public void TakeDamage(int damage)
 	{
 		if (health <= 0)
 		{
 			return;
 		}
-		health -= val;
+		health -= damage;
 		if (health <= 0)
 		{
 			Dead();

@@ -237,8 +237,8 @@ public class GunStoreUICnotroller : MonoBehaviour {
             if (GunStoreController.Instance.CashToBuyGrenade <= PlayerPrefs.GetInt("total_cash"))
             {
                 PlayerPrefs.SetInt("total_cash", PlayerPrefs.GetInt("total_cash") - GunStoreController.Instance.CashToBuyGrenade);
-                int ReturnCash = GunStoreController.Instance.GetGrenadeCount();
-                PlayerPrefs.SetInt("GrenadeCount", ReturnCash + GunStoreController.Instance.GrenadeCount);
+                int OwnedGrenades = GunStoreController.Instance.GetGrenadeCount();
+                PlayerPrefs.SetInt("GrenadeCount", OwnedGrenades + GunStoreController.Instance.GrenadeCount);
                 UpdateCashText();
                 UpdateCurrentGunUI(CurrentGunName);
                 GrenadePurchasePopUp();

@@ -41,9 +41,9 @@ public class InGameController : MonoBehaviour {
             }
             // If there is neither a Player-tagged object nor a main camera, _transform stays null
             // and this line throws.
-            GameObject _GameObject = Instantiate(AirStrikePrefab, _transform.position, _transform.rotation) as GameObject;
-            _GameObject.transform.LookAt(_transform);
-            _GameObject.GetComponent<air_strike_movement>().StartAirStrike(_transform);
+            GameObject _airStrike = Instantiate(AirStrikePrefab, _transform.position, _transform.rotation);
+            _airStrike.transform.LookAt(_transform);
+            _airStrike.GetComponent<air_strike_movement>().StartAirStrike(_transform);
         }
         else
         {

@@ -49,14 +49,14 @@ public class Objectives : MonoBehaviour
     {
         if(GameMaster.Instance.objectiveManager && itemPrefab)
         {
-           ObjectiveItem    temp = Instantiate(itemPrefab, uiGroup);
-           temp.SetData(item, hintIndex);
+           ObjectiveItem    hintItem = Instantiate(itemPrefab, uiGroup);
+           hintItem.SetData(item, hintIndex);
            
 
             // Scale is reset after parenting so the item keeps its prefab size in the UI group.
-            temp.gameObject.transform.localScale = Vector3.one;
+            hintItem.gameObject.transform.localScale = Vector3.one;
 
-            temp.gameObject.SetActive(true);
+            hintItem.gameObject.SetActive(true);
         }
     }
 
