@@ -62,7 +62,7 @@ public class HeliDamageTake : MonoBehaviour {
                 // and arrows are freed to fall before the object is destroyed.
                 if (objectPoolIndex == 0)
                 {
-                    FadeOutDecals[] FadeOutDecalsObject = (this.gameObject.GetComponentsInChildren<FadeOutDecals>(true) as FadeOutDecals[]);
+                    FadeOutDecals[] FadeOutDecalsObject = this.gameObject.GetComponentsInChildren<FadeOutDecals>(true);
                     foreach (FadeOutDecals script in FadeOutDecalsObject)
                     {
                         script.parentObjTransform.parent = AzuObjectPool.instance.transform;
@@ -70,7 +70,7 @@ public class HeliDamageTake : MonoBehaviour {
                         script.gameObject.SetActive(false);
                     }
 
-                    ArrowObject[] Arrow = (this.gameObject.GetComponentsInChildren<ArrowObject>(true) as ArrowObject[]);
+                    ArrowObject[] Arrow = this.gameObject.GetComponentsInChildren<ArrowObject>(true);
                     foreach (ArrowObject _script in Arrow)
                     {
                         _script.transform.parent = null;
@@ -199,7 +199,7 @@ public class HeliDamageTake : MonoBehaviour {
                 // Find hit object rigidbody
                 if (hitColliders[i].transform.GetComponent<Rigidbody>())
                 {
-                    hitRigidbody = hitColliders[i].transform.GetComponent<Rigidbody>() as Rigidbody;
+                    hitRigidbody = hitColliders[i].transform.GetComponent<Rigidbody>();
 
                     // Add explosion force.
                     hitRigidbody.AddExplosionForce(blastForce * hitRigidbody.mass, myTransform.position, radius, 30.0f,ForceMode.Impulse);
